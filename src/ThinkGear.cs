@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members. Headset values are read through ThinkGearManager.instance.
+/// </summary>
+public class ThinkGear
+{
+}
