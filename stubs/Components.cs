@@ -58,16 +58,24 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        Material instance;
+        Material used;
+        bool own;
 
         public bool enabled = true;
-        public Material sharedMaterial;
+
+        /// <summary>The material drawn with: the renderer's own copy once material has been asked for.</summary>
+        public Material sharedMaterial { get { return used; } set { used = value; own = false; } }
 
         /// <summary>The renderer's own copy of its shared material, made on first use.</summary>
         public Material material
         {
-            get { return instance ?? (instance = sharedMaterial == null ? null : new Material(sharedMaterial)); }
-            set { instance = value; }
+            get
+            {
+                if (!own && used != null) used = new Material(used);
+                own = true;
+                return used;
+            }
+            set { used = value; own = true; }
         }
 
         public Material[] materials { get { return new[] { material }; } }
@@ -75,7 +83,7 @@ namespace UnityEngine
         internal override Component CloneComponent()
         {
             var copy = (Renderer)base.CloneComponent();
-            copy.instance = null;
+            copy.own = false;
             return copy;
         }
     }
