@@ -96,7 +96,7 @@ public static class Scenes
     static void Voice(string path)
     {
         var go = new GameObject(path.Substring(path.LastIndexOf('/') + 1));
-        go.AddComponent<AudioSource>().clip = Clip(go.name, VoiceLength);
+        go.AddComponent<AudioSource>().clip = Clip(path, VoiceLength);
         Host.Prefab(go, path);
     }
 
@@ -250,7 +250,7 @@ public static class Scenes
         game.rewardMed = Reward("RewardMed", gm);
 
         var eeg = Make("EEG");
-        BuildHeadsetLink(camera, eeg);
+        BuildHeadsetLink(eeg);
         BuildEEG(eeg);
         BuildAppInfo(ui, gm);
         BuildDecorations();
@@ -264,14 +264,13 @@ public static class Scenes
         return Host.Prefab(reward);
     }
 
-    static void BuildHeadsetLink(Camera camera, GameObject eeg)
+    static void BuildHeadsetLink(GameObject eeg)
     {
         var manager = Make("ThinkGearManager");
         manager.AddComponent<ThinkGearController>();
         manager.AddComponent<ThinkGearManager>();
         var anchor = Make("Anchor Top", Make("ThinkGearCamera", manager));
-        anchor.AddComponent<UIAnchor>().uiCamera = camera;
-        anchor.AddComponent<SetGao>().ua = anchor.GetComponent<UIAnchor>();
+        anchor.AddComponent<SetGao>().ua = anchor.AddComponent<UIAnchor>();
         var signal = Make("ThinkGear Signal 1", Make("ThinkGear Panel", anchor));
         signal.AddComponent<UISprite>();
         Button("clickEEG", signal, eeg, "clickEEG");
