@@ -105,6 +105,8 @@ public static class Program
         if (go.GetComponent<UIButton>() != null && box != null && !box.enabled) shown.Add("not tappable");
         var animator = go.GetComponent<Animator>();
         if (animator != null) shown.AddRange(animator.parameters.Where(p => animator.GetBool(p.name)).Select(p => p.name + " on"));
+        var animation = go.GetComponent<Animation>();
+        if (animation != null && animation.isPlaying) shown.Add("animating");
         var audio = go.GetComponent<AudioSource>();
         if (audio != null && audio.isPlaying) shown.Add("playing " + audio.clip.name);
         var body = go.GetComponent<Rigidbody>();

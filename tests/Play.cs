@@ -43,6 +43,15 @@ public abstract class Play : IDisposable
         Do("wait 5");
     }
 
+    /// <summary>Scene 1 in Chinese, walked from the progress bar's last section to the step before the games.</summary>
+    protected static void TutorialEnd()
+    {
+        LaunchMain("zh-CN");
+        Do("tap ClickScreen", "wait 0.6", "tap 06", "wait 3.7", "tap 01", "wait 3.7", "tap 17");
+        foreach (var step in new[] { "18", "19", "20", "21", "22" }) Do("wait 3.7", "tap " + step);
+        Do("wait 3.7");
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (var c in commands) Program.Execute(c);

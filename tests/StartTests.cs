@@ -138,14 +138,9 @@ public class StartTests : Play
     [Fact]
     public void LastStepsSetTheAnchorOpenTheGamesAndMeunReturns()
     {
-        LaunchMain("zh-CN");
-        Do("tap ClickScreen", "wait 0.6", "tap 06", "wait 3.7", "tap 01", "wait 3.7", "tap 17");
-        Assert.True(Voice("17").isPlaying);
-        Do("wait 3.7", "tap 18", "wait 3.7", "tap 19", "wait 3.7", "tap 20", "wait 3.7");
-        Assert.Null(Find("Anchor Top").GetComponent<UIAnchor>().uiCamera);
-        Do("tap 21");
+        TutorialEnd();
         Assert.Same(Find("Camera").GetComponent<Camera>(), Find("Anchor Top").GetComponent<UIAnchor>().uiCamera);
-        Do("wait 3.7", "tap 22", "wait 3.7", "tap 23");
+        Do("tap 23");
         Assert.True(Shown("Mode"));
         Assert.Equal(0, GameHelp.attAudio1);
         Do("tap AttMode", "tap Meun");
