@@ -103,13 +103,14 @@ public static class Scenes
     /// <summary>The game's backdrop: the energy bar ynt/bar and the difficulty markers.</summary>
     static void TargetScene()
     {
-        var cj = new GameObject("cj");
+        // Built inactive, so that Scale does not wake before the tree is a prefab.
+        var cj = Make("cj", null, false);
         Mesh(Make("bar", Make("ynt", cj)), "bar");
         var markers = Make("Scale", cj).AddComponent<Scale>();
         markers.scales = new GameObject[5];
         string[] levels = { "40", "60", "70", "80", "85" };
         for (int i = 0; i < 5; i++) markers.scales[i] = Make(levels[i], markers.gameObject);
-        Host.Prefab(cj, "target/cj");
+        Host.Prefab(cj, "target/cj").SetActive(true);
     }
 
     /// <summary>A target, named by its index (the difficulty's index), low enough to rise.</summary>
