@@ -100,7 +100,7 @@ namespace UnityEngine
         public Mesh mesh = new Mesh();
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Acceleration }
 
     public sealed class Rigidbody : Component
     {

@@ -80,7 +80,7 @@ namespace UnityEngine
         public static void LogException(Exception exception) { Console.Error.WriteLine(exception); }
     }
 
-    public enum ScreenOrientation { Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+    public enum ScreenOrientation { LandscapeLeft, AutoRotation }
 
     public static class Screen
     {
@@ -89,9 +89,9 @@ namespace UnityEngine
         public static ScreenOrientation orientation = ScreenOrientation.AutoRotation;
     }
 
-    public enum FullScreenMovieControlMode { Full, Minimal, CancelOnInput, Hidden }
+    public enum FullScreenMovieControlMode { Hidden }
 
-    public enum FullScreenMovieScalingMode { None, AspectFit, AspectFill, Fill }
+    public enum FullScreenMovieScalingMode { Fill }
 
     public static class Handheld
     {
@@ -102,7 +102,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { UpArrow, DownArrow, RightArrow, LeftArrow }
+    public enum KeyCode { UpArrow, DownArrow }
 
     public static class Input
     {

@@ -2,7 +2,7 @@
 // puts the points into the object's mesh. Nothing is drawn.
 using UnityEngine;
 
-public enum LineType { Continuous, Discrete }
+public enum LineType { Continuous }
 
 public class VectorLine
 {

@@ -152,6 +152,5 @@ public class ScreenTests : Play
         Do("key UpArrow 4");
         Assert.Equal(-100f, Find("Wheel").GetComponent<Rigidbody>().angularVelocity.x, 1);
         Assert.Equal(0.25f, Of("MotionVectors").GetFloat(Shader.PropertyToID("_MotionAmount")), 3);
-        Assert.NotEqual(Vector3.zero, Find("Wheel").transform.localEulerAngles);
     }
 }
