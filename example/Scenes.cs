@@ -131,41 +131,49 @@ public static class Scenes
         var logo = Make("Logo").AddComponent<Logo>();
         var go = logo.gameObject;
         logo.openAudioTipLabel = Label("OpenAudioTip", go, "Turn the sound on to hear the guide").gameObject;
-        logo.agreementPanel_CN = Make("AgreementPanel_CN", go);
-        logo.agreement_CN = Make("Agreement_CN", logo.agreementPanel_CN);
-        logo.label_Tips_cn = Label("Tips_CN", logo.agreement_CN, "");
-        Button("ClickAgreeAgreement", logo.agreement_CN, go, "ClickAgreeAgreement");
-        Button("ClickNotAgreeAgreement", logo.agreement_CN, go, "ClickNotAgreeAgreement");
-        Button("ClickUserService_CNBtn", logo.agreement_CN, go, "ClickUserService_CNBtn");
-        Button("ClickPrivacyPolicy_CNBtn", logo.agreement_CN, go, "ClickPrivacyPolicy_CNBtn");
-        logo.agreementTip_CN = Make("AgreementTip_CN", logo.agreementPanel_CN);
-        Label("Tip", logo.agreementTip_CN, "[000000]您需要同意《用户协议》和《隐私政策》才能使用本应用。[-]");
-        Button("ClickAgreeAgreement", logo.agreementTip_CN, go, "ClickAgreeAgreement");
-        Button("ClickNotAgreeAgreementAgain", logo.agreementTip_CN, go, "ClickNotAgreeAgreementAgain");
-        logo.userServicePanel_CN = Make("UserServicePanel_CN", logo.agreementPanel_CN, false);
-        Label("Text", logo.userServicePanel_CN, "用户协议");
-        Button("UserService_CNPanelBack", logo.userServicePanel_CN, go, "UserService_CNPanelBack");
-        logo.privacyPolicyPanel_CN = Make("PrivacyPolicyPanel_CN", logo.agreementPanel_CN, false);
-        Label("Text", logo.privacyPolicyPanel_CN, "隐私政策");
-        Button("PrivacyPolicyPanel_CNBack", logo.privacyPolicyPanel_CN, go, "PrivacyPolicyPanel_CNBack");
+        var cn = AgreementPanel(go, "CN", "[000000]您需要同意《用户协议》和《隐私政策》才能使用本应用。[-]", "用户协议", "隐私政策",
+            "ClickUserService_CNBtn", "UserService_CNPanelBack", "ClickPrivacyPolicy_CNBtn", "PrivacyPolicyPanel_CNBack");
+        logo.agreementPanel_CN = cn[0];
+        logo.agreement_CN = cn[1];
+        logo.agreementTip_CN = cn[2];
+        logo.userServicePanel_CN = cn[3];
+        logo.privacyPolicyPanel_CN = cn[4];
+        logo.label_Tips_cn = cn[1].transform.Find("Tips_CN").GetComponent<UILabel>();
+        var en = AgreementPanel(go, "EN", "[000000]You need to agree to the User Agreement and the Privacy Policy to use the app.[-]",
+            "User Agreement", "Privacy Policy",
+            "ClickUserServiceBtn_EN", "ClickUserServicePanelBack_En", "ClickPrivacyPolicyBtn_EN", "ClickPrivacyPolicyPanelBack_EN");
+        logo.agreementPanel_EN = en[0];
+        logo.agreement_EN = en[1];
+        logo.agreementTip_EN = en[2];
+        logo.userServicePanel_EN = en[3];
+        logo.privacyPolicyPanel_EN = en[4];
+        logo.label_Tips_en = en[1].transform.Find("Tips_EN").GetComponent<UILabel>();
+    }
 
-        logo.agreementPanel_EN = Make("AgreementPanel_EN", go);
-        logo.agreement_EN = Make("Agreement_EN", logo.agreementPanel_EN);
-        logo.label_Tips_en = Label("Tips_EN", logo.agreement_EN, "");
-        Button("ClickAgreeAgreement", logo.agreement_EN, go, "ClickAgreeAgreement");
-        Button("ClickNotAgreeAgreement", logo.agreement_EN, go, "ClickNotAgreeAgreement");
-        Button("ClickUserServiceBtn_EN", logo.agreement_EN, go, "ClickUserServiceBtn_EN");
-        Button("ClickPrivacyPolicyBtn_EN", logo.agreement_EN, go, "ClickPrivacyPolicyBtn_EN");
-        logo.agreementTip_EN = Make("AgreementTip_EN", logo.agreementPanel_EN);
-        Label("Tip", logo.agreementTip_EN, "[000000]You need to agree to the User Agreement and the Privacy Policy to use the app.[-]");
-        Button("ClickAgreeAgreement", logo.agreementTip_EN, go, "ClickAgreeAgreement");
-        Button("ClickNotAgreeAgreementAgain", logo.agreementTip_EN, go, "ClickNotAgreeAgreementAgain");
-        logo.userServicePanel_EN = Make("UserServicePanel_EN", logo.agreementPanel_EN, false);
-        Label("Text", logo.userServicePanel_EN, "User Agreement");
-        Button("ClickUserServicePanelBack_En", logo.userServicePanel_EN, go, "ClickUserServicePanelBack_En");
-        logo.privacyPolicyPanel_EN = Make("PrivacyPolicyPanel_EN", logo.agreementPanel_EN, false);
-        Label("Text", logo.privacyPolicyPanel_EN, "Privacy Policy");
-        Button("ClickPrivacyPolicyPanelBack_EN", logo.privacyPolicyPanel_EN, go, "ClickPrivacyPolicyPanelBack_EN");
+    /// <summary>
+    /// One language's agreement panel: the agreement, the tip after a refusal, and the user agreement and the
+    /// privacy policy, each opened from the agreement and closed by its back button.
+    /// </summary>
+    static GameObject[] AgreementPanel(GameObject logo, string language, string tip, string userService, string privacyPolicy,
+        string openUserService, string userServiceBack, string openPrivacyPolicy, string privacyPolicyBack)
+    {
+        var panel = Make("AgreementPanel_" + language, logo);
+        var agreement = Make("Agreement_" + language, panel);
+        Label("Tips_" + language, agreement, "");
+        Button("ClickAgreeAgreement", agreement, logo, "ClickAgreeAgreement");
+        Button("ClickNotAgreeAgreement", agreement, logo, "ClickNotAgreeAgreement");
+        Button(openUserService, agreement, logo, openUserService);
+        Button(openPrivacyPolicy, agreement, logo, openPrivacyPolicy);
+        var refused = Make("AgreementTip_" + language, panel);
+        Label("Tip", refused, tip);
+        Button("ClickAgreeAgreement", refused, logo, "ClickAgreeAgreement");
+        Button("ClickNotAgreeAgreementAgain", refused, logo, "ClickNotAgreeAgreementAgain");
+        return new[]
+        {
+            panel, agreement, refused,
+            Panel("UserServicePanel_" + language, panel, logo, userService, userServiceBack),
+            Panel("PrivacyPolicyPanel_" + language, panel, logo, privacyPolicy, privacyPolicyBack)
+        };
     }
 
     static void BuildMain()
@@ -315,20 +323,21 @@ public static class Scenes
         Button("ClickPrivacyPolicy", go, go, "ClickPrivacyPolicy");
         Button("ClickUserService", go, go, "ClickUserService");
         Button("ShowSdkVersion", go, go, "ShowSdkVersion").AddComponent<UILabel>().text = "v1.1";
-        info.privacyPolicyPanel_CN = Panel("PrivacyPolicy_CN", go, "隐私政策", "ClickPrivacyPolicyBack");
-        info.privacyPolicyPanel_EN = Panel("PrivacyPolicy_EN", go, "Privacy Policy", "ClickPrivacyPolicyBack");
-        info.userServiceAgreementPanel_CN = Panel("UserAgreement_CN", go, "用户协议", "ClickUserServiceBack");
-        info.userServiceAgreementPanel_EN = Panel("UserAgreement_EN", go, "User Agreement", "ClickUserServiceBack");
+        info.privacyPolicyPanel_CN = Panel("PrivacyPolicy_CN", go, go, "隐私政策", "ClickPrivacyPolicyBack");
+        info.privacyPolicyPanel_EN = Panel("PrivacyPolicy_EN", go, go, "Privacy Policy", "ClickPrivacyPolicyBack");
+        info.userServiceAgreementPanel_CN = Panel("UserAgreement_CN", go, go, "用户协议", "ClickUserServiceBack");
+        info.userServiceAgreementPanel_EN = Panel("UserAgreement_EN", go, go, "User Agreement", "ClickUserServiceBack");
         info.sdkVersionTipPanle = Make("SdkVersionTip", go, false);
         info.label_sdkVersion = Label("Version", info.sdkVersionTipPanle, "");
         info.tutorialPanelBackBtn = Button("Back", go, gm, "Meun");
     }
 
-    static GameObject Panel(string name, GameObject info, string text, string back)
+    /// <summary>A hidden panel of text with a back button that sends its function to the target.</summary>
+    static GameObject Panel(string name, GameObject parent, GameObject target, string text, string back)
     {
-        var panel = Make(name, info, false);
+        var panel = Make(name, parent, false);
         Label("Text", panel, text);
-        Button(back, panel, info, back);
+        Button(back, panel, target, back);
         return panel;
     }
 
