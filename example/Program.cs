@@ -75,7 +75,8 @@ public static class Program
 
     static float Seconds(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
 
-    static IEnumerable<GameObject> All(Transform t)
+    /// <summary>The object and all below it, active or not.</summary>
+    public static IEnumerable<GameObject> All(Transform t)
     {
         return new[] { t.gameObject }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => All(t.GetChild(i))));
     }

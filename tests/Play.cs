@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -57,15 +56,10 @@ public abstract class Play : IDisposable
         foreach (var c in commands) Program.Execute(c);
     }
 
-    static IEnumerable<GameObject> All(Transform t)
-    {
-        return new[] { t.gameObject }.Concat(Enumerable.Range(0, t.childCount).SelectMany(i => All(t.GetChild(i))));
-    }
-
     /// <summary>The open scene's first object of that name, active or not.</summary>
     protected static GameObject Find(string name)
     {
-        return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(g => All(g.transform)).FirstOrDefault(g => g.name == name);
+        return SceneManager.GetActiveScene().GetRootGameObjects().SelectMany(g => Program.All(g.transform)).FirstOrDefault(g => g.name == name);
     }
 
     protected static bool Shown(string name)
