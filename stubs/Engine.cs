@@ -376,7 +376,7 @@ namespace UnityEngine
 
         static void OpenScene()
         {
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) go.DestroyNow();
+            foreach (var go in SceneManager.GetActiveScene().GetRootGameObjects()) go.DestroyNow();
             routines.Clear();
             invokes.Clear();
             sceneIndex = pendingScene;
@@ -384,7 +384,7 @@ namespace UnityEngine
             building = true;
             try { scenes[sceneIndex](); }
             finally { building = false; }
-            foreach (var go in objects.Where(g => g.transform.parent == null).ToList()) Wake(go);
+            foreach (var go in SceneManager.GetActiveScene().GetRootGameObjects()) Wake(go);
         }
 
         /// <summary>Awake and OnEnable for what has just become active, down the hierarchy.</summary>
