@@ -18,7 +18,8 @@ public class HeadsetTests : Play
         Assert.Equal(-30f, Manager.Getxvalue4_0());
         Assert.Equal("201", Manager.GetHardwareversion4_0());
         Assert.Equal(0, Manager.GetWave_quality());
-        Assert.Equal("brainlinktutorial", HeadsetActivity.current.appCode);
+        Assert.NotEmpty(HeadsetActivity.current.appCode);
+        Assert.Equal(7, HeadsetActivity.current.allowedNames.Length);
     }
 
     [Fact]

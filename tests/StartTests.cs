@@ -19,7 +19,7 @@ public class StartTests : Play
         Assert.Equal(language, Localization.language);
         Assert.Equal(helpLanguage, GameHelp.Language);
         Assert.True(Shown(tips));
-        Assert.Contains("BrainLink", Text(tips));
+        Assert.Contains("[50BCDC]", Text(tips));
         Assert.False(Shown("OpenAudioTip"));
         Do("wait 10");
         Assert.Equal(0, UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex);
