@@ -372,7 +372,11 @@ namespace UnityEngine
                 if (b.started && b.isActiveAndEnabled) TryCall(b, message, new object[0]);
         }
 
-        internal static void LoadScene(int buildIndex) { pendingScene = buildIndex; }
+        internal static void LoadScene(int buildIndex)
+        {
+            if (scenes.ContainsKey(buildIndex)) pendingScene = buildIndex;
+            else Debug.LogError("Scene with build index " + buildIndex + " is not in the build");
+        }
 
         static void OpenScene()
         {
