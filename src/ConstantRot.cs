@@ -408,6 +408,9 @@ public class EEGCurveManager : MonoBehaviour
 
 		line.active = true;
 
+		// A disconnect clears isShow but leaves these running, so stop them before starting again.
+		StopCoroutine("UpdateRawVector");
+		StopCoroutine("UpdataHeadsetData");
 		StartCoroutine("UpdateRawVector");
 		StartCoroutine("UpdataHeadsetData");
 		isShow = true;

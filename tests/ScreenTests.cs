@@ -9,6 +9,8 @@ public class ScreenTests : Play
 
     static float Newest() { return Find("Vector line").GetComponent<MeshFilter>().mesh.vertices.Last().y - Eeg.lineY; }
 
+    static int Above() { return Find("Vector line").GetComponent<MeshFilter>().mesh.vertices.Count(v => v.y > Eeg.lineY + 1); }
+
     static float Fill(int bar) { return Find("Bar" + bar).GetComponent<UISprite>().fillAmount; }
 
     static Color Tint() { return Eeg.brainM.GetColor("_TintColor"); }
@@ -56,6 +58,10 @@ public class ScreenTests : Play
         Assert.False(Find("Vector line").GetComponent<MeshRenderer>().enabled);
         Do("headset receiveConnectState connected3.0", "wait 0.1");
         Assert.True(Find("Vector line").GetComponent<MeshRenderer>().enabled);
+        // One point every 0.05 s, which the 0.02 s frames make 0.06 s: 0.6 s scrolls in 10, not twice that.
+        int above = Above();
+        Do("headset receiveRawdata 500", "wait 0.6");
+        Assert.Equal(above + 10, Above());
     }
 
     [Fact]
