@@ -33,13 +33,13 @@ public class ConstantRot : MonoBehaviour
         {
             // A locked axis reads back the transform's current angle. An unlocked axis counts down
             // by rotateSpeed degrees per second.
-            if (lockX) { rotX = this.transform.eulerAngles.x; }
+            if (lockX) { rotX = this.transform.localEulerAngles.x; }
             else { rotX -= rotateSpeed * Time.deltaTime; }
 
-            if (lockY) { rotY = this.transform.eulerAngles.y; }
+            if (lockY) { rotY = this.transform.localEulerAngles.y; }
             else { rotY -= rotateSpeed * Time.deltaTime; }
 
-            if (lockZ) { rotZ = this.transform.eulerAngles.z; }
+            if (lockZ) { rotZ = this.transform.localEulerAngles.z; }
             else { rotZ -= rotateSpeed * Time.deltaTime; }
 
             this.transform.localEulerAngles = new Vector3(rotX, rotY, rotZ);

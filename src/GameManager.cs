@@ -1337,7 +1337,8 @@ public class GameManager : MonoBehaviour
 
         buttonBox.SetActive(true);
 
-        StartCoroutine(ShowBlink());
+        StopCoroutine("ShowBlink");
+        StartCoroutine("ShowBlink");
 
         StopCoroutine("CheckConnect");
 

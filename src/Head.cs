@@ -72,15 +72,21 @@ public class Head : MonoBehaviour {
             {
                 EM.SetBool("black", false);
                 EM.SetBool("red", true);
+                EM.SetBool("blue", false);
+                EM.SetBool("green", false);
             }
             else if (ThinkGearManager.instance.GetMeditation() >= 80)
             {
                 EM.SetBool("black", false);
+                EM.SetBool("red", false);
                 EM.SetBool("blue", true);
+                EM.SetBool("green", false);
             }
             else if (ThinkGearManager.instance.GetAp4_0() == 4)
             {
                 EM.SetBool("black", false);
+                EM.SetBool("red", false);
+                EM.SetBool("blue", false);
                 EM.SetBool("green", true);
             }
             else
