@@ -554,7 +554,7 @@ public class EEGCurveManager : MonoBehaviour
 				}
 				else
 				{
-					linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetAttention() * 0.01f + ((float)Screen.height / (float)2.0));
+					linepoints[i] = new Vector2(linepoints[i].x, ThinkGearManager.instance.GetAttention() * 0.01f + ((float)Screen.height / 2.0f));
 				}
 			}
 			Vector.DrawLine(line);

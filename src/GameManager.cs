@@ -100,10 +100,6 @@ public class GameManager : MonoBehaviour
     public UISprite en;
     public UISprite jp;
 
-    static Dictionary<string, int> dp;
-    static Dictionary<string, int> dq;
-    
-
     void Start()
     {
         
@@ -1395,7 +1391,7 @@ public class GameManager : MonoBehaviour
 
             calibrationButton.GetComponent<BoxCollider>().enabled = false;
 
-            calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = UnityEngine.Color.gray;
+            calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = Color.gray;
 
             StartCoroutine("CheckConnect");
 
@@ -1417,7 +1413,7 @@ public class GameManager : MonoBehaviour
             {
                 calibrationButton.GetComponent<BoxCollider>().enabled = true;
 
-                calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = new UnityEngine.Color(0.23529412f, 0.66666667f, 1f, 1f);
+                calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = new Color(0.23529412f, 0.66666667f, 1f, 1f);
                 
                 break;
             }
@@ -1463,7 +1459,7 @@ public class GameManager : MonoBehaviour
 
         calibrationButton.GetComponent<BoxCollider>().enabled = true;
 
-        calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = new UnityEngine.Color(0.23529412f, 0.66666667f, 1f, 1f);
+        calibrationButton.transform.Find("Sprite").GetComponent<UISprite>().color = new Color(0.23529412f, 0.66666667f, 1f, 1f);
 
         head.GetComponent<Head>().clickE.SetActive(true);
 

@@ -400,87 +400,83 @@ public class ThinkGearController : MonoBehaviour
 
     }
 
-    public ThinkGearController()
-    {
-    }
-
     /// <summary>
     /// A single connect-state event carries both 3.0 and 4.0 strings, so handlers must inspect the
     /// suffix themselves.
     /// </summary>
-    public event ThinkGearController.UpdateStringValueDelegate UpdateConnectStateEvent;
+    public event UpdateStringValueDelegate UpdateConnectStateEvent;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdatePoorSignalEvent;
+    public event UpdateIntValueDelegate UpdatePoorSignalEvent;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateAttentionEvent;
+    public event UpdateIntValueDelegate UpdateAttentionEvent;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateMeditationEvent;
+    public event UpdateIntValueDelegate UpdateMeditationEvent;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateRawdataEvent;
+    public event UpdateIntValueDelegate UpdateRawdataEvent;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateBlinkEvent;
+    public event UpdateIntValueDelegate UpdateBlinkEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateDeltaEvent;
+    public event UpdateFloatValueDelegate UpdateDeltaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateThetaEvent;
+    public event UpdateFloatValueDelegate UpdateThetaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowAlphaEvent;
+    public event UpdateFloatValueDelegate UpdateLowAlphaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighAlphaEvent;
+    public event UpdateFloatValueDelegate UpdateHighAlphaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowBetaEvent;
+    public event UpdateFloatValueDelegate UpdateLowBetaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighBetaEvent;
+    public event UpdateFloatValueDelegate UpdateHighBetaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowGammaEvent;
+    public event UpdateFloatValueDelegate UpdateLowGammaEvent;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighGammaEvent;
+    public event UpdateFloatValueDelegate UpdateHighGammaEvent;
 
     /// <summary>
     /// Each reading has separate events with and without the 4_0 suffix. A subscriber must attach
     /// to both to receive both receiver variants.
     /// </summary>
-    public event ThinkGearController.UpdateIntValueDelegate UpdatePoorSignalEvent4_0;
+    public event UpdateIntValueDelegate UpdatePoorSignalEvent4_0;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateAttentionEvent4_0;
+    public event UpdateIntValueDelegate UpdateAttentionEvent4_0;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateMeditationEvent4_0;
+    public event UpdateIntValueDelegate UpdateMeditationEvent4_0;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateRawdataEvent4_0;
+    public event UpdateIntValueDelegate UpdateRawdataEvent4_0;
 
-    public event ThinkGearController.UpdateIntValueDelegate UpdateBlinkEvent4_0;
+    public event UpdateIntValueDelegate UpdateBlinkEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateDeltaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateDeltaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateThetaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateThetaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowAlphaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateLowAlphaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighAlphaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateHighAlphaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowBetaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateLowBetaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighBetaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateHighBetaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateLowGammaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateLowGammaEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateHighGammaEvent4_0;
+    public event UpdateFloatValueDelegate UpdateHighGammaEvent4_0;
 
-    public event ThinkGearController.UpdateStringValueDelegate UpdateBlueNameEvent4_0;
+    public event UpdateStringValueDelegate UpdateBlueNameEvent4_0;
 
-    public event ThinkGearController.UpdateStringValueDelegate UpdateHardwareversionEvent4_0;
+    public event UpdateStringValueDelegate UpdateHardwareversionEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateAp4_0;
+    public event UpdateFloatValueDelegate UpdateAp4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateGrind4_0;
+    public event UpdateFloatValueDelegate UpdateGrind4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdatexVlaueEvent4_0;
+    public event UpdateFloatValueDelegate UpdatexVlaueEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateyvlaueEvent4_0;
+    public event UpdateFloatValueDelegate UpdateyvlaueEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdatezvlaueEvent4_0;
+    public event UpdateFloatValueDelegate UpdatezvlaueEvent4_0;
 
-    public event ThinkGearController.UpdateFloatValueDelegate UpdateBatteryCapacityEvent4_0;
+    public event UpdateFloatValueDelegate UpdateBatteryCapacityEvent4_0;
 
     /// <summary>
     /// Floats carry band, motion, battery, Ap and Grind values. Ints carry signal, attention,
