@@ -13,9 +13,9 @@ public class UnityThinkGear
     public static void SetWhiteName()
     {
         // The names are sent as one comma-separated string together with the app code.
-        string b = "BrainLink_Pro,BrainLink_Lite,BrainLink,ROYWOS,BrainLink_Lite_P,rainlink_Lite,BrainLink_Pink";
+        string names = "BrainLink_Pro,BrainLink_Lite,BrainLink,ROYWOS,BrainLink_Lite_P,rainlink_Lite,BrainLink_Pink";
 
-        jo.Call("setAppCode", new object[]{ "brainlinktutorial", b});
+        jo.Call("setAppCode", new object[]{ "brainlinktutorial", names});
     }
     
     public static void ConnectBluetooth()
@@ -25,8 +25,6 @@ public class UnityThinkGear
     
     public static int GetConnectCount()
     {
-        int i = jo.Call< int > ("getConnectSize", new object[]{});
-        
-        return i;
+        return jo.Call< int > ("getConnectSize", new object[]{});
     }
 }
